@@ -88,7 +88,6 @@ namespace UnityEngine
 	public static class Mathf
 	{
 		public static float Min (float a, float b) => Math.Min (a, b);
-		public static float Max (float a, float b) => Math.Max (a, b);
 		public static float Clamp01 (float value) => Math.Clamp (value, 0, 1);
 	}
 }

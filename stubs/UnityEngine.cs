@@ -181,10 +181,12 @@ namespace UnityEngine
 			if (m_Destination == null) return;
 			Vector3 way = m_Destination.Value - transform.position;
 			way.y = 0;
-			Vector3 pos = transform.position + way * (Mathf.Min (speed * dt, way.magnitude) / Mathf.Max (way.magnitude, 1e-5f));
+			float length = way.magnitude;
+			if (length < 1e-5f) return;
+			Vector3 pos = transform.position + way * (Mathf.Min (speed * dt, length) / length);
 			if (Physics.Raycast (pos, Vector3.down, out RaycastHit hit, float.MaxValue, 1 << 13)) pos.y = hit.point.y;
 			transform.position = pos;
-			if (way.magnitude > 1e-5f) transform.rotation = Quaternion.LookRotation (way);
+			transform.rotation = Quaternion.LookRotation (way);
 		}
 	}
 
