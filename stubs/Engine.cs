@@ -40,11 +40,10 @@ namespace UnityEngine
 			if (obj != null && !s_Doomed.Contains (obj)) s_Doomed.Add (obj);
 		}
 
-		static IEnumerable<Behaviour> Running () =>
-			Objects.Where (o => o.Live).SelectMany (o => o.m_Components.OfType<Behaviour> ()).Where (b => b.enabled).ToArray ();
-
 		static IEnumerable<T> Live<T> () where T : Component =>
 			Objects.Where (o => o.Live).SelectMany (o => o.m_Components.OfType<T> ()).Where (c => !c.m_Destroyed).ToArray ();
+
+		static IEnumerable<Behaviour> Running () => Live<Behaviour> ().Where (b => b.enabled).ToArray ();
 
 		// One frame of dt seconds.
 		public static void Step (float dt)
@@ -57,7 +56,7 @@ namespace UnityEngine
 			foreach (var r in Live<Rigidbody> ()) r.transform.position = r.transform.position + r.velocity * dt;
 			foreach (var a in Live<NavMeshAgent> ().Where (a => a.enabled)) a.Move (dt);
 			Triggers ();
-			foreach (var b in Running ().Where (b => b.m_Started && !b.m_Destroyed)) Send (b, "Update");
+			foreach (var b in Running ().Where (b => b.m_Started)) Send (b, "Update");
 			Flush ();
 		}
 
