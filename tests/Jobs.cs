@@ -137,6 +137,12 @@ public class Jobs : Game
 		Assert.True (GameObject.Find ("BloodImage").GetComponent<UnityEngine.UI.Image> ().enabled);
 		Assert.True (shot == null);
 		Assert.False (player.GetComponent<PlayerHP> ().IsDead ());
+		// A hit that takes exactly the HP that is left kills.
+		PlayerHP.HP = 7;
+		Scene.Spawn (Scene.Hit ("BotShot", "Shot", 0.5f)).GetComponent<ShotInit> ().SetObj (owner.GetComponent<EnemyInit> ());
+		Engine.Step (Dt);
+		Assert.Equal (0, PlayerHP.HP);
+		Assert.True (player.GetComponent<PlayerHP> ().IsDead ());
 	}
 
 	[Fact]

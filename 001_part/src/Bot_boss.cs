@@ -122,6 +122,7 @@ public class Bot_boss : MonoBehaviour
 						m_anim.SetBool ("walk", false);
 						m_anim.SetBool ("attack", false);
 						m_anim.SetBool ("die", true);
+						nav.enabled = false;
 						SetTask (7);
 				}
 				switch (m_TaskIndex) {

@@ -19,8 +19,8 @@ public class EnemyHP : MonoBehaviour {
 	public	bool OnDamage( int d ) {
 		hp -= d;
 
-		// Returns true only if hp goes below zero. Landing exactly on 0 returns false.
-		if( hp < 0 ){
+		// Returns true once hp reaches zero or goes below it.
+		if( hp <= 0 ){
 			hp = 0;
 			return true;	// 死亡
 		}

@@ -139,7 +139,7 @@ public class PlayerHP : MonoBehaviour {
 		BleedBehavior.BloodAmount += Mathf.Clamp01(damageBloodAmount * n / HP);
 		Blood blood = bloodobj.GetComponent<Blood> ();
 		blood.OnEffect();
-        if (HP <0)
+        if (HP <= 0)
         {
             HP = 0;
 			bDead = true;
