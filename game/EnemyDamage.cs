@@ -25,7 +25,7 @@ public class EnemyDamage : MonoBehaviour {
 			HpMax = ai.Health;
 		}
 		if( EnemyType == 1 ){
-			hp = (EnemyHP)GetComponent(typeof(EnemyHP));
+			hp = GetComponent<EnemyHP>();
 			HpMax = hp.GetHP();
 		}
 	}
@@ -46,7 +46,7 @@ public class EnemyDamage : MonoBehaviour {
 
 			if( col.gameObject.name == "GrenadeCollision(Clone)" ){
 				ShotInit	shot;
-				shot = col.gameObject.GetComponent<ShotInit>() as ShotInit;
+				shot = col.gameObject.GetComponent<ShotInit>();
 				Vector3	vec;
 
 				vec = shot.InitPos;
@@ -86,7 +86,7 @@ public class EnemyDamage : MonoBehaviour {
 	}
 	public int OnDamage(int pow) {
 		EnemyInit	e;
-		e = (EnemyInit)GetComponent<EnemyInit>();
+		e = GetComponent<EnemyInit>();
 		
 		GameObject pobj = Instantiate(DamageObj) as GameObject;
 		DamageDisp disp = pobj.GetComponent<DamageDisp>();

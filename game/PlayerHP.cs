@@ -93,7 +93,7 @@ public class PlayerHP : MonoBehaviour {
 		}
 
 		// The gauge is a percentage: HP 25 of HPMax 50 gives 50.
-		float hp = (float)HP/(float)HPMax;
+		float hp = HP/HPMax;
 		hp = hp*100.0f;
 		HP_Gage = hp;
 

@@ -97,7 +97,6 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 		public string tag => gameObject.tag;
 		public T GetComponent<T> () => gameObject.GetComponent<T> ();
-		public Component GetComponent (Type type) => gameObject.GetComponent (type);
 		public T GetComponentInChildren<T> () => gameObject.GetComponentInChildren<T> ();
 
 		internal virtual Component Copy ()
