@@ -83,8 +83,6 @@ public class Bot_boss : MonoBehaviour
 		{
 				m_anim.SetBool ("attack", true);
 				TargetPos = PlayerObj.transform.position;
-				Vector3 dirP = TargetPos - transform.position;
-				dirP.Normalize ();
 
 				// The agent is off during the attack so it does not move the boss.
 				nav.enabled = false;

@@ -45,12 +45,8 @@ public class EnemyDamage : MonoBehaviour {
 
 
 			if( col.gameObject.name == "GrenadeCollision(Clone)" ){
-				ShotInit	shot;
-				shot = col.gameObject.GetComponent<ShotInit>();
-				Vector3	vec;
-
-				vec = shot.InitPos;
-				vec = vec - transform.position;
+				ShotInit	shot = col.gameObject.GetComponent<ShotInit>();
+				Vector3	vec = shot.InitPos - transform.position;
 
 				// Unit vector from this enemy toward the grenade's InitPos, so the 600 impulse
 				// ignores distance.
@@ -85,8 +81,7 @@ public class EnemyDamage : MonoBehaviour {
 		}
 	}
 	public int OnDamage(int pow) {
-		EnemyInit	e;
-		e = GetComponent<EnemyInit>();
+		EnemyInit	e = GetComponent<EnemyInit>();
 		
 		GameObject pobj = Instantiate(DamageObj) as GameObject;
 		DamageDisp disp = pobj.GetComponent<DamageDisp>();
@@ -130,11 +125,9 @@ public class EnemyDamage : MonoBehaviour {
 		}
 		
 		HpDisp hd = this.GetComponent<HpDisp>();
-		float	bar;
 		
 		// Example: HpMax 50 and HpNow 20 give a bar of 0.4.
-		bar = HpNow / HpMax;
-		hd.Set( bar );
+		hd.Set( HpNow / HpMax );
 		
 		
 		// Returns the damage after defence, not the raw power.

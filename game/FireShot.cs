@@ -48,8 +48,7 @@ public class FireShot : MonoBehaviour {
 		if(  col.tag == "field" ) {
 			GameObject pobj = Instantiate(fieldparticle) as GameObject;
 
-			Vector3   v = transform.position;
-			pobj.transform.position = v;
+			pobj.transform.position = transform.position;
 
 			Kill();
 		}

@@ -13,8 +13,7 @@ private  GameObject playerObj;
 	
 	// Update is called once per frame
 	void  Update (){
-	Vector3 blazePos =Vector3.zero;
-	blazePos = playerObj.transform.position;
+	Vector3 blazePos =playerObj.transform.position;
 	// Lift is along world up, while the forward and right offsets follow the player's axes.
 	blazePos.y += 0.4f;
 	transform.rotation =playerObj.transform.rotation;

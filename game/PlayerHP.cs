@@ -31,8 +31,7 @@ public class PlayerHP : MonoBehaviour {
 			ShotInit shot = col.gameObject.GetComponent<ShotInit>();
 			Debug.Log(col.name);
 			MonoBehaviour obj = shot.GetObj();
-			EnemyInit init=null;
-			init = obj.GetComponent<EnemyInit>();
+			EnemyInit init = obj.GetComponent<EnemyInit>();
 			pos = obj.transform.position;
 
 			monstername = obj.gameObject.name;
@@ -46,8 +45,7 @@ public class PlayerHP : MonoBehaviour {
 			ShotInit shot = col.gameObject.GetComponent<ShotInit>();
 
 			MonoBehaviour obj = shot.GetObj();
-			EnemyInit init=null;
-			init = obj.GetComponent<EnemyInit>();
+			EnemyInit init = obj.GetComponent<EnemyInit>();
 			pos = obj.transform.position;
 
 			monstername = obj.gameObject.name;
@@ -93,9 +91,7 @@ public class PlayerHP : MonoBehaviour {
 		}
 
 		// The gauge is a percentage: HP 25 of HPMax 50 gives 50.
-		float hp = HP/HPMax;
-		hp = hp*100.0f;
-		HP_Gage = hp;
+		HP_Gage = HP/HPMax*100.0f;
 
 		// The resting blood overlay grows with missing health. With maxBloodIndication 0.5, HPMax
 		// 100 and HP 40 it is 0.3.
@@ -109,11 +105,7 @@ public class PlayerHP : MonoBehaviour {
     [SerializeField] private float recoverSpeed = 1;
 
 	public bool IsDead(){
-		if(bDead)
-		{
-			return true;
-		}
-		return false;
+		return bDead;
 	}
 
     public bool OnDamage(float n,Vector3 dir,string str)

@@ -95,8 +95,6 @@ public class PowerBot : MonoBehaviour
     void WayPlayer()
     {
         Vector3 target = PlayerObj.transform.position;
-        Vector3 vec = target - transform.position;
-        vec.Normalize();
         Vector3 wayRotation = Quaternion.LookRotation(target - transform.position).eulerAngles;
         wayRotation.x = 0f;
         wayRotation.z = 0f;

@@ -36,7 +36,7 @@ public class Teddy : MonoBehaviour
 			const int layerMask = 1 << 13;		//フィールドとのレイ判定用
 			// Snaps down onto layer 13 ground within 1000 units. StartPos is read after this, so
 			// the return point is on the ground; with no hit the position stays as placed.
-			if (Physics.Raycast(this.transform.position, Vector3.down, out (hit), 1000f, layerMask))
+			if (Physics.Raycast(this.transform.position, Vector3.down, out hit, 1000f, layerMask))
 			{
 				Vector3 pos = this.transform.position;
 				pos.y = hit.point.y;
@@ -110,7 +110,7 @@ public class Teddy : MonoBehaviour
 	/*前へ進む移動*/
 	void MoveFront(float speed)
 	{
-		Vector3 view = (transform.forward);
+		Vector3 view = transform.forward;
 		view.Normalize();
 		Vector3 pos = this.transform.position;
 		// Y is untouched, so this never changes height.
@@ -122,15 +122,7 @@ public class Teddy : MonoBehaviour
 	// ターゲットに向かせる
 	void WayTarget(Vector3 pos)
 	{
-		Vector3 vView = pos;			//目標位置
-		
-		//----------------------------------------------
-		// 値を補正している
-		Vector3 view  = vView - this.transform.position;
-		view.Normalize();
-		//----------------------------------------------
-		
-		Vector3 angle = Quaternion.LookRotation( vView - this.transform.position ).eulerAngles ;
+		Vector3 angle = Quaternion.LookRotation( pos - this.transform.position ).eulerAngles ;
 		// Yaw only. At 60 fps the factor is about 0.033 of the remaining turn per frame.
 		angle.x = 0;
 		angle.z = 0;
