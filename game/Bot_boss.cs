@@ -32,13 +32,13 @@ public class Bot_boss : MonoBehaviour
 
 		void OnAttack ()
 		{
-				GameObject enemy = Instantiate (DamageCollision) as GameObject;
-				ShotInit shot = enemy.GetComponent<ShotInit> ();
+				GameObject damageArea = Instantiate (DamageCollision) as GameObject;
+				ShotInit shot = damageArea.GetComponent<ShotInit> ();
 				shot.SetObj (this);
 				Vector3 pos = transform.position;
 				pos.y++;
 				// Spawn the damage area 1 unit up and 6 units ahead.
-				enemy.transform.position = pos + transform.forward * 6;
+				damageArea.transform.position = pos + transform.forward * 6;
 		}
 
 		void Start ()

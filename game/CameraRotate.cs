@@ -18,7 +18,7 @@ public class CameraRotate : MonoBehaviour
     {
         EasyTouch.On_TouchDown += On_TouchDown;
         EasyTouch.On_TouchUp += On_TouchUp;
-        EasyTouch.On_Swipe += On_SwipeEnd;
+        EasyTouch.On_Swipe += On_Swipe;
     }
 
     /// <summary>
@@ -44,7 +44,7 @@ public class CameraRotate : MonoBehaviour
     {
         EasyTouch.On_TouchDown -= On_TouchDown;
         EasyTouch.On_TouchUp -= On_TouchUp;
-        EasyTouch.On_Swipe -= On_SwipeEnd;
+        EasyTouch.On_Swipe -= On_Swipe;
     }
 
 	void Start()
@@ -64,7 +64,7 @@ public class CameraRotate : MonoBehaviour
     {
 
     }
-    void On_SwipeEnd(Gesture gesture)
+    void On_Swipe(Gesture gesture)
     {
         // the swipe direction
         switch (gesture.swipe.ToString())

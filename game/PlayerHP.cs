@@ -108,10 +108,10 @@ public class PlayerHP : MonoBehaviour {
 		return bDead;
 	}
 
-    public bool OnDamage(float n,Vector3 dir,string str)
+    public bool OnDamage(float damage,Vector3 from,string attacker)
     {
 		if (m_Directional_Script != null) {
-			m_Directional_Script.AttackFrom (dir, 0.1f, str);
+			m_Directional_Script.AttackFrom (from, 0.1f, attacker);
 		} else {
 			Debug.LogError ("DamageDirectional Script is not define in Inspector");
 		}
@@ -120,15 +120,15 @@ public class PlayerHP : MonoBehaviour {
 
 		// Defence is subtracted per hit and the result floored at zero, so a weak hit never heals.
 		// Attack 12 with defence 5 deals 7; attack 3 deals 0.
-		n-=SaveData.Defense;
+		damage-=SaveData.Defense;
 
-		if(n<0)n=0;
+		if(damage<0)damage=0;
 
-		HP-=n;
+		HP-=damage;
 
 		// Blood added is the damage relative to remaining HP, capped at 1 per hit. For example, 3
 		// * 7 / 70 gives 0.3.
-		BleedBehavior.BloodAmount += Mathf.Clamp01(damageBloodAmount * n / HP);
+		BleedBehavior.BloodAmount += Mathf.Clamp01(damageBloodAmount * damage / HP);
 		Blood blood = bloodobj.GetComponent<Blood> ();
 		blood.OnEffect();
         if (HP <= 0)
