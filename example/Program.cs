@@ -1,6 +1,6 @@
 // The start: plays the engine's part for the game's scripts. It builds one scene in code, runs
-// frames at a fixed step with the player's input, and prints what each job in shared/JOBS.md did,
-// read from the objects, each time it changes.
+// frames at a fixed step with the player's input, and prints what each script did, read from the
+// objects, each time it changes.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -53,24 +53,24 @@ static class Program
 		var teddyScript = teddy.GetComponent<Teddy> ();
 
 		var watch = new (string job, Func<string> key, Func<string> more)[] {
-			("1 Boss", () => $"task {Scene.Read (boss.GetComponent<Bot_boss> (), "m_TaskIndex")} [{Flags (boss)}] HP {boss.GetComponent<EnemyHP> ().GetHP ()}",
+			("Boss", () => $"task {Scene.Read (boss.GetComponent<Bot_boss> (), "m_TaskIndex")} [{Flags (boss)}] HP {boss.GetComponent<EnemyHP> ().GetHP ()}",
 				() => $" at {boss.transform.position}"),
-			("2 PowerBot", () => $"task {Scene.Read (bot.GetComponent<PowerBot> (), "m_TaskIndex")} [{Flags (bot)}] agent {bot.GetComponent<NavMeshAgent> ().enabled}",
+			("PowerBot", () => $"task {Scene.Read (bot.GetComponent<PowerBot> (), "m_TaskIndex")} [{Flags (bot)}] agent {bot.GetComponent<NavMeshAgent> ().enabled}",
 				() => $" at {bot.transform.position}, player {Vector3.Distance (bot.transform.position, player.transform.position):F1} away, shots out {Tagged ("Shot").Length}"),
-			("3 Teddy", () => $"task {Scene.Read (teddyScript, "m_TaskIndex")} [{Flags (teddy)}]",
+			("Teddy", () => $"task {Scene.Read (teddyScript, "m_TaskIndex")} [{Flags (teddy)}]",
 				() => $" at {teddy.transform.position}, start point {Scene.Read (teddyScript, "StartPos")}, player {Vector3.Distance (teddy.transform.position, player.transform.position):F1} away"),
-			("4 Enemy damage", () => $"{Hurt (teddy)}; {Hurt (boss)}; {Hurt (drone)}; numbers shown [{string.Join (", ", Tagged ("DamageNumber").Select (o => o.GetComponent<DamageDisp> ()).Where (d => d.m_Disp).Select (d => $"{d.m_Damage} at {d.transform.position}"))}]",
+			("Enemy damage", () => $"{Hurt (teddy)}; {Hurt (boss)}; {Hurt (drone)}; numbers shown [{string.Join (", ", Tagged ("DamageNumber").Select (o => o.GetComponent<DamageDisp> ()).Where (d => d.m_Disp).Select (d => $"{d.m_Damage} at {d.transform.position}"))}]",
 				() => $"; particles {Tagged ("HitParticle").Length}, drone pushed at {drone.GetComponent<Rigidbody> ().velocity}"),
-			("5 Enemy naming", () => $"{teddy.name}, {bot.name}, {boss.name}, {drone.name}", () => ""),
-			("6 Player damage", () => $"HP {PlayerHP.HP} gauge {PlayerHP.HP_Gage:F0}% in ocean {PlayerHP.bInOcean} dead {hp.IsDead ()} last hit by {pointer.m_Attacker} blood image {blood.enabled}",
+			("Enemy naming", () => $"{teddy.name}, {bot.name}, {boss.name}, {drone.name}", () => ""),
+			("Player damage", () => $"HP {PlayerHP.HP} gauge {PlayerHP.HP_Gage:F0}% in ocean {PlayerHP.bInOcean} dead {hp.IsDead ()} last hit by {pointer.m_Attacker} blood image {blood.enabled}",
 				() => $", from {pointer.m_From}, blood {BleedBehavior.BloodAmount:F2}"),
-			("7 Player movement", () => $"pad ({JoyPad.m_InputX}, {JoyPad.m_InputY}) jump {player.GetComponent<JoyPad> ().IsJump ()} in the air {player.transform.position.y > 1.01f}",
+			("Player movement", () => $"pad ({JoyPad.m_InputX}, {JoyPad.m_InputY}) jump {player.GetComponent<JoyPad> ().IsJump ()} in the air {player.transform.position.y > 1.01f}",
 				() => $", at {player.transform.position}"),
-			("8 Player shot", () => $"shots {Tagged ("AllDamage").Count (o => o.name == "FireShot(Clone)")} trails {Tagged ("ShotTrail").Length} field particles {Tagged ("FieldParticle").Length}", () => ""),
-			("9 Muzzle flash", () => $"{muzzle.transform.position - player.transform.position} from the player", () => ""),
-			("10 Capsule", () => $"DozerData[2] {SaveData.DozerData[2]} at {capsule.transform.position}", () => ""),
-			("11 Camera swipe", () => $"target angle {Scene.Read<CameraRotate> (null, "TargetRotationX")}", () => ""),
-			("12 Start-up", () => $"listener active {listener.activeSelf}", () => ""),
+			("Player shot", () => $"shots {Tagged ("AllDamage").Count (o => o.name == "FireShot(Clone)")} trails {Tagged ("ShotTrail").Length} field particles {Tagged ("FieldParticle").Length}", () => ""),
+			("Muzzle flash", () => $"{muzzle.transform.position - player.transform.position} from the player", () => ""),
+			("Capsule", () => $"DozerData[2] {SaveData.DozerData[2]} at {capsule.transform.position}", () => ""),
+			("Camera swipe", () => $"target angle {Scene.Read<CameraRotate> (null, "TargetRotationX")}", () => ""),
+			("Start-up", () => $"listener active {listener.activeSelf}", () => ""),
 		};
 		var plan = new (float at, string what, Action act)[] {
 			(0.5f, "swipe left", () => EasyTouch.Play (new Vector3 (300, 200, 0), new Vector3 (100, 210, 0))),
